@@ -1,12 +1,8 @@
 using Dynamo.Core;
 using Dynamo.Extensions;
 using Dynamo.Graph.Nodes;
-using Dynamo.Graph.Annotations;
 using Dynamo.Models;
 using Dynamo.ViewModels;
-using Dynamo.Utilities;
-using Dynamo.Scheduler;
-using Dynamo.Configuration;
 using System;
 using System.IO;
 using System.Xml;
