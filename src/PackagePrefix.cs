@@ -45,7 +45,7 @@ namespace PritaLor
                     && !node.Category.StartsWith("Core")
                     && !node.Category.StartsWith("Revit")
                     && !node.Category.StartsWith("Office")
-                    && !node.Category.StartsWith("Oerators")
+                    && !node.Category.StartsWith("Operators")
                     && !node.Category.StartsWith("Geometry")
                     && !node.Category.StartsWith("Display")
                     && !node.Category.StartsWith("BuiltIn")

@@ -220,6 +220,7 @@ namespace PritaLor
                 var framaUI = new PackagePrefixWindow();
                 framaUI.MainGrid.DataContext = repNames;
                 framaUI.Owner = p.DynamoWindow;
+                framaUI.Show();
             };
             PritaLorMenuItem.Items.Add(PackagePrefixMenuItem);
             #endregion
@@ -243,6 +244,7 @@ namespace PritaLor
                 framaUI.Show();
 
             };
+            PritaLorMenuItem.Items.Add(UnpinPreviewsMenuItem);
             #endregion
             #region packageStuff
             PackageStuffMenuItem = new System.Windows.Controls.MenuItem
@@ -264,6 +266,7 @@ namespace PritaLor
                 framaUI.Show();
 
             };
+            PritaLorMenuItem.Items.Add(PackageStuffMenuItem);
             #endregion
 
             p.dynamoMenu.Items.Add(PritaLorMenuItem);

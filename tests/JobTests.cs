@@ -111,6 +111,7 @@ namespace PritaLor.Tests
         [InlineData("Core.Input")]
         [InlineData("Revit.Elements")]
         [InlineData("Office.Excel")]
+        [InlineData("Operators.Arithmetic")]
         [InlineData("Geometry.Points")]
         [InlineData("Display.Color")]
         [InlineData("BuiltIn.Functions")]
