@@ -62,6 +62,8 @@ namespace PritaLor
         public PackageStuff(ReadyParams p)
         {
             readyParams = p;
+            lurv = p.StartupParams.AuthProvider;
+            req = Greg.Requests.HeaderCollectionDownload.All();
             p.CurrentWorkspaceModel.NodeAdded += CurrentWorkspaceModel_NodesChanged;
             p.CurrentWorkspaceModel.NodeRemoved += CurrentWorkspaceModel_NodesChanged;
         }

@@ -137,6 +137,13 @@ namespace PritaLor.Tests
         }
 
         [Fact]
+        public void PackageStuffLogsInAndRunsTheRequestThroughBothClients()
+        {
+            Assert.Equal(" This is a wip", new PackageStuff(readyParams).packagestuffstring);
+            Assert.True(model.AuthProvider.IsLoggedIn);
+        }
+
+        [Fact]
         public void ScriptInfoStampMapsEachPackageToItsCustomNodeCategories()
         {
             var root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
