@@ -10,7 +10,7 @@ namespace Dynamo.Models
     {
         private WorkspaceModel currentWorkspace = new WorkspaceModel();
 
-        public Greg.IAuthProvider AuthProvider { get; set; } = new Dynamo.Core.SignInProvider();
+        public Greg.IAuthProvider AuthProvider { get; } = new Dynamo.Core.SignInProvider();
         public Dynamo.Extensions.PreferenceSettings PreferenceSettings { get; } = new Dynamo.Extensions.PreferenceSettings();
         public event Action<IWorkspaceModel> WorkspaceChanged;
 
