@@ -1,5 +1,4 @@
 // Stand-in for Dynamo (DynamoCore): NotificationObject, and the sign-in provider the host hands to extensions.
-using System;
 using System.ComponentModel;
 
 namespace Dynamo.Core

@@ -77,7 +77,7 @@ namespace Dynamo.Extensions
 
     public class PreferenceSettings
     {
-        public List<string> CustomPackageFolders { get; set; } = new List<string>();
+        public List<string> CustomPackageFolders { get; } = new List<string>();
     }
 
     public class StartupParams
