@@ -70,7 +70,7 @@ namespace PritaLor
             ActivateValuesMenuItem.Click += (sender, args) =>
             {
                 
-                var regParams = new ActivateDefaultValues((ReadyParams)p);
+                var regParams = new ActivateDefaultValues(p);
                 var WpfUImainWindow = new ActivateDefaultValuesWindow();
                 WpfUImainWindow.MainGrid.DataContext = regParams;
                 WpfUImainWindow.Owner = p.DynamoWindow;
@@ -85,7 +85,7 @@ namespace PritaLor
 
             // Runs once, at load, over the nodes present at that moment. Only nodes whose category
             // starts with "PritaLor" can raise the notification.
-            foreach (Dynamo.Graph.Nodes.NodeModel node in ((ReadyParams)p).CurrentWorkspaceModel.Nodes)
+            foreach (Dynamo.Graph.Nodes.NodeModel node in p.CurrentWorkspaceModel.Nodes)
             {
                 if (node.Category.StartsWith("PritaLor"))
                 {
@@ -95,7 +95,7 @@ namespace PritaLor
                         // value". This is a case-sensitive substring match.
                         if (iPort.ToolTip.Contains("Default value") && !iPort.UsingDefaultValue)
                         {
-                            var regParams = new ActivateDefaultValues((ReadyParams)p, false);
+                            var regParams = new ActivateDefaultValues(p, false);
                             var Uwindow = new UpdateNotification
                             {
                                 MainGrid = { DataContext = regParams },
@@ -108,7 +108,7 @@ namespace PritaLor
                             // only PritaLor nodes, and re-registers each node's ports.
                             Uwindow.ActivateBut.Click += (s, a) =>
                             {
-                                foreach (Dynamo.Graph.Nodes.NodeModel node1 in ((ReadyParams)p).CurrentWorkspaceModel.Nodes)
+                                foreach (Dynamo.Graph.Nodes.NodeModel node1 in p.CurrentWorkspaceModel.Nodes)
                                 {
                                     foreach (Dynamo.Graph.Nodes.PortModel iPort1 in node1.InPorts)
                                     {
@@ -160,7 +160,7 @@ namespace PritaLor
                 WpfUImainWindow.frButton.Click += (s, a) =>
                 {
                     // Each click builds a new ForceRun, and its constructor performs the run.
-                    new ForceRun((ReadyParams)p);
+                    new ForceRun(p);
                 };
                 WpfUImainWindow.Left = WpfUImainWindow.Owner.Left + 400;
                 WpfUImainWindow.Top = WpfUImainWindow.Owner.Top + 200;
@@ -193,11 +193,11 @@ namespace PritaLor
                 {                    
                     // The last argument selects the output: true for the note button, false for
                     // the clipboard button.
-                    new ScriptInfoStamp((ReadyParams)p, VM, packagedirs, true);
+                    new ScriptInfoStamp(p, VM, packagedirs, true);
                 };
                 WpfUImainWindow.ClipBoardButton.Click += (s, a) =>
                 {
-                    new ScriptInfoStamp((ReadyParams)p, VM, packagedirs, false);
+                    new ScriptInfoStamp(p, VM, packagedirs, false);
                 };
 
             };
