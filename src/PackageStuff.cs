@@ -12,7 +12,7 @@ namespace PritaLor
     {
         #region DataMembers
         private string packageStuffstring;
-        private Greg.IAuthProvider lurv;
+        private Greg.IAuthProvider authProvider;
         private Greg.Requests.Request req;
         #endregion
         #region properties
@@ -34,10 +34,10 @@ namespace PritaLor
         /// </summary>
         public string packageStuffMethod()
         {
-            lurv.Login();
+            authProvider.Login();
             // Authentication is forced on the request before either client executes it.
             req.ForceAuthentication = true;
-            var client = new Greg.GregClient(lurv, "www.dynamopackages.com/#");
+            var client = new Greg.GregClient(authProvider, "www.dynamopackages.com/#");
             client.Execute(req);
 
             string thestringl = req.ToString();
@@ -46,7 +46,7 @@ namespace PritaLor
             Greg.Whitelist.WhitelistPackageDirectory = @"C:\Users\jdoe\Example Documents\Packages";
 
             var baseDir = @"C:\Users\jdoe\Example Documents\Packages";
-            var mgr = new Greg.PackageManagerClient(lurv, "www.dynamopackages.com/#", baseDir);
+            var mgr = new Greg.PackageManagerClient(authProvider, "www.dynamopackages.com/#", baseDir);
             mgr.Execute(req);
             return " This is a wip";
         }
@@ -62,7 +62,7 @@ namespace PritaLor
         public PackageStuff(ReadyParams p)
         {
             readyParams = p;
-            lurv = p.StartupParams.AuthProvider;
+            authProvider = p.StartupParams.AuthProvider;
             req = Greg.Requests.HeaderCollectionDownload.All();
             p.CurrentWorkspaceModel.NodeAdded += CurrentWorkspaceModel_NodesChanged;
             p.CurrentWorkspaceModel.NodeRemoved += CurrentWorkspaceModel_NodesChanged;

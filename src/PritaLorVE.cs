@@ -70,9 +70,9 @@ namespace PritaLor
             ActivateValuesMenuItem.Click += (sender, args) =>
             {
                 
-                var regParams = new ActivateDefaultValues(p);
+                var viewModel = new ActivateDefaultValues(p);
                 var WpfUImainWindow = new ActivateDefaultValuesWindow();
-                WpfUImainWindow.MainGrid.DataContext = regParams;
+                WpfUImainWindow.MainGrid.DataContext = viewModel;
                 WpfUImainWindow.Owner = p.DynamoWindow;
                 // Offsets the window 400 by 200 from the owner's top-left corner. Owner must be
                 // set first, or reading Owner.Left throws.
@@ -95,10 +95,10 @@ namespace PritaLor
                         // value". This is a case-sensitive substring match.
                         if (iPort.ToolTip.Contains("Default value") && !iPort.UsingDefaultValue)
                         {
-                            var regParams = new ActivateDefaultValues(p, false);
+                            var viewModel = new ActivateDefaultValues(p, false);
                             var Uwindow = new UpdateNotification
                             {
-                                MainGrid = { DataContext = regParams },
+                                MainGrid = { DataContext = viewModel },
                                 Owner = p.DynamoWindow,
                             };
                             Uwindow.Left = Uwindow.Owner.Left + 400;
@@ -153,9 +153,9 @@ namespace PritaLor
             {
                 // This instance only supplies the window text. The run happens in the button
                 // handler, once per click.
-                var regParams = new ForceRun();
+                var viewModel = new ForceRun();
                 var WpfUImainWindow = new ForceRunWindow();
-                WpfUImainWindow.MainGrid.DataContext = regParams;
+                WpfUImainWindow.MainGrid.DataContext = viewModel;
                 WpfUImainWindow.Owner = p.DynamoWindow;
                 WpfUImainWindow.frButton.Click += (s, a) =>
                 {
@@ -184,9 +184,9 @@ namespace PritaLor
                 // and this package folder list.
                 var VM = p.DynamoWindow.DataContext as DynamoViewModel;
                 List<string> packagedirs = startupParams.Preferences.CustomPackageFolders;
-                var regParams = new ScriptInfoStamp();
+                var viewModel = new ScriptInfoStamp();
                 var WpfUImainWindow = new ScriptInfoStampWindow();
-                WpfUImainWindow.MainGrid.DataContext = regParams;
+                WpfUImainWindow.MainGrid.DataContext = viewModel;
                 WpfUImainWindow.Owner = p.DynamoWindow;
                 WpfUImainWindow.Show();
                 WpfUImainWindow.noteButton.Click += (s, a) =>
@@ -217,10 +217,10 @@ namespace PritaLor
             {
                 // Reading PrefixMessage through the binding is what renames the nodes.
                 var repNames = new PackagePrefix(p);
-                var framaUI = new PackagePrefixWindow();
-                framaUI.MainGrid.DataContext = repNames;
-                framaUI.Owner = p.DynamoWindow;
-                framaUI.Show();
+                var window = new PackagePrefixWindow();
+                window.MainGrid.DataContext = repNames;
+                window.Owner = p.DynamoWindow;
+                window.Show();
             };
             PritaLorMenuItem.Items.Add(PackagePrefixMenuItem);
             #endregion
@@ -236,12 +236,12 @@ namespace PritaLor
             };
             UnpinPreviewsMenuItem.Click += (sender, args) =>
             {
-                var chda_vm = p.DynamoWindow.DataContext as DynamoViewModel;
-                var unpinPreviews = new UnpinPreviews(p,chda_vm);
-                var framaUI = new UnpinPreviewsWindow();
-                framaUI.MainGrid.DataContext = unpinPreviews;
-                framaUI.Owner = p.DynamoWindow;
-                framaUI.Show();
+                var dynamoViewModel = p.DynamoWindow.DataContext as DynamoViewModel;
+                var unpinPreviews = new UnpinPreviews(p,dynamoViewModel);
+                var window = new UnpinPreviewsWindow();
+                window.MainGrid.DataContext = unpinPreviews;
+                window.Owner = p.DynamoWindow;
+                window.Show();
 
             };
             PritaLorMenuItem.Items.Add(UnpinPreviewsMenuItem);
@@ -257,13 +257,13 @@ namespace PritaLor
             };
             PackageStuffMenuItem.Click += (sender, args) =>
             {
-                var packageSTFF = new PackageStuff(p);
-                var framaUI = new PackageStuffWindow();
-                framaUI.MainGrid.DataContext = packageSTFF;
-                framaUI.Owner = p.DynamoWindow;
-                framaUI.Left = framaUI.Owner.Left + 400;
-                framaUI.Top = framaUI.Owner.Top + 200;
-                framaUI.Show();
+                var packageStuff = new PackageStuff(p);
+                var window = new PackageStuffWindow();
+                window.MainGrid.DataContext = packageStuff;
+                window.Owner = p.DynamoWindow;
+                window.Left = window.Owner.Left + 400;
+                window.Top = window.Owner.Top + 200;
+                window.Show();
 
             };
             PritaLorMenuItem.Items.Add(PackageStuffMenuItem);
