@@ -40,8 +40,6 @@ namespace PritaLor
             var client = new Greg.GregClient(authProvider, "www.dynamopackages.com/#");
             client.Execute(req);
 
-            string thestringl = req.ToString();
-            string thestringll = client.ToString();
             // This is a static setting, so it applies beyond this instance.
             Greg.Whitelist.WhitelistPackageDirectory = @"C:\Users\jdoe\Example Documents\Packages";
 

@@ -109,8 +109,7 @@ namespace PritaLor
                 script_name = readyParams.CurrentWorkspaceModel.FileName.Split('/').Last();
             }
 
-            DateTime now = new DateTime();
-            now = DateTime.Now;
+            DateTime now = DateTime.Now;
 
             // Fields are not zero-padded, so minute 7 prints as ":7".
             String noteTime = now.Year.ToString() + "/" + now.Month.ToString() + "/" + now.Day.ToString() + " " + now.Hour.ToString() + ":" + now.Minute.ToString();

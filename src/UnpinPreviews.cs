@@ -62,7 +62,6 @@ namespace PritaLor
         {
             readyParams = p;
             Dynamo.ViewModels.WorkspaceViewModel CurrentWorkspaceView = VM.CurrentSpaceViewModel;
-            Dynamo.Graph.Workspaces.WorkspaceModel CurrentWorkspaceModel = CurrentWorkspaceView.Model;
             AsyncCallback cb = async;
             // Unpins every node in the current view. Each unpinIt call is queued asynchronously
             // with the node view passed as its state.

@@ -61,7 +61,7 @@ namespace Dynamo.ViewModels
             Model = model;
         }
 
-        public WorkspaceModel Model { get; }
+        private WorkspaceModel Model { get; }
         public IEnumerable<NodeViewModel> Nodes => Model.Nodes.Select(n => new NodeViewModel(n));
     }
 
