@@ -13,12 +13,12 @@ using Xunit;
 
 namespace PritaLor.Tests
 {
-    public class JobTests
+    public class PritaLorTests
     {
         private readonly DynamoModel model = new DynamoModel();
         private readonly ReadyParams readyParams;
 
-        public JobTests()
+        public PritaLorTests()
         {
             readyParams = new ReadyParams(model);
         }
