@@ -64,10 +64,10 @@ namespace PritaLor
                             categories.Add(category);
                         } catch {
                             // Files that fail to load as XML are read as JSON with a top-level
-                            // Category.
+                            // Category, cut and lowercased the same way.
                             dynamic dyn = JsonConvert.DeserializeObject(File.ReadAllText(d_));
                             string category = dyn.Category;
-                            categories.Add(category);
+                            categories.Add(category.Split('.')[0].ToLower());
                         }
                     }
                     

@@ -163,7 +163,7 @@ namespace PritaLor.Tests
                 var both = new ScriptInfoStamp().InfoStamp(new List<string> { Path.Combine(root, "first"), Path.Combine(root, "second") });
 
                 Assert.Equal(new[] { "MyPkg version: 1.0.0" }, one.Keys);
-                Assert.Equal(new[] { "Xyz.Q", "abc" }, one["MyPkg version: 1.0.0"].OrderBy(c => c, StringComparer.Ordinal));
+                Assert.Equal(new[] { "abc", "xyz" }, one["MyPkg version: 1.0.0"].OrderBy(c => c, StringComparer.Ordinal));
                 Assert.Equal(new[] { "later" }, both["MyPkg version: 1.0.0"]);
             }
             finally
