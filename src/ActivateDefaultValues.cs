@@ -66,6 +66,7 @@ namespace PritaLor
         public ActivateDefaultValues(ReadyParams p)
         {
             readyParams = p;
+            workspace = p.CurrentWorkspaceModel;
             p.CurrentWorkspaceModel.NodeAdded += CurrentWorkspaceModel_NodesChanged;
             p.CurrentWorkspaceModel.NodeRemoved += CurrentWorkspaceModel_NodesChanged;
             p.CurrentWorkspaceChanged += P_CurrentWorkspaceChanged;
@@ -82,6 +83,12 @@ namespace PritaLor
 
         private void P_CurrentWorkspaceChanged(Dynamo.Graph.Workspaces.IWorkspaceModel obj)
         {
+            // The node handlers move to the workspace that is now current.
+            workspace.NodeAdded -= CurrentWorkspaceModel_NodesChanged;
+            workspace.NodeRemoved -= CurrentWorkspaceModel_NodesChanged;
+            workspace = obj;
+            workspace.NodeAdded += CurrentWorkspaceModel_NodesChanged;
+            workspace.NodeRemoved += CurrentWorkspaceModel_NodesChanged;
             RaisePropertyChanged("ActiveNodeTypes");
         }
         #endregion
@@ -95,16 +102,18 @@ namespace PritaLor
 
         #region IDisposable Support
         private ReadyParams readyParams;
+        private Dynamo.Graph.Workspaces.IWorkspaceModel workspace;
 
 
         /// <summary>
-        /// Detaches only the node handlers, and from whichever workspace is current at the time of
-        /// the call.
+        /// Detaches the node handlers from the workspace they are on and the workspace-changed
+        /// handler.
         /// </summary>
         public void Dispose()
         {
-            readyParams.CurrentWorkspaceModel.NodeAdded -= CurrentWorkspaceModel_NodesChanged;
-            readyParams.CurrentWorkspaceModel.NodeRemoved -= CurrentWorkspaceModel_NodesChanged;
+            workspace.NodeAdded -= CurrentWorkspaceModel_NodesChanged;
+            workspace.NodeRemoved -= CurrentWorkspaceModel_NodesChanged;
+            readyParams.CurrentWorkspaceChanged -= P_CurrentWorkspaceChanged;
         }
         #endregion
     }

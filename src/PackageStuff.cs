@@ -54,12 +54,12 @@ namespace PritaLor
         #region constructor
         /// <summary>
         /// Subscribes to node additions and removals on the workspace that is current now. Dispose
-        /// detaches from whichever workspace is current then, so the two must match for the
-        /// handlers to be removed.
+        /// detaches from that same workspace.
         /// </summary>
         public PackageStuff(ReadyParams p)
         {
             readyParams = p;
+            workspace = p.CurrentWorkspaceModel;
             authProvider = p.StartupParams.AuthProvider;
             req = Greg.Requests.HeaderCollectionDownload.All();
             p.CurrentWorkspaceModel.NodeAdded += CurrentWorkspaceModel_NodesChanged;
@@ -76,12 +76,13 @@ namespace PritaLor
 
         #region IDisposable Support
         private ReadyParams readyParams;
+        private Dynamo.Graph.Workspaces.IWorkspaceModel workspace;
 
 
         public void Dispose()
         {
-            readyParams.CurrentWorkspaceModel.NodeAdded -= CurrentWorkspaceModel_NodesChanged;
-            readyParams.CurrentWorkspaceModel.NodeRemoved -= CurrentWorkspaceModel_NodesChanged;
+            workspace.NodeAdded -= CurrentWorkspaceModel_NodesChanged;
+            workspace.NodeRemoved -= CurrentWorkspaceModel_NodesChanged;
         }
         #endregion
     }

@@ -73,6 +73,7 @@ namespace PritaLor
                 var viewModel = new ActivateDefaultValues(p);
                 var WpfUImainWindow = new ActivateDefaultValuesWindow();
                 WpfUImainWindow.MainGrid.DataContext = viewModel;
+                WpfUImainWindow.Closed += (s, a) => viewModel.Dispose();
                 WpfUImainWindow.Owner = p.DynamoWindow;
                 // Offsets the window 400 by 200 from the owner's top-left corner. Owner must be
                 // set first, or reading Owner.Left throws.
@@ -260,6 +261,7 @@ namespace PritaLor
                 var packageStuff = new PackageStuff(p);
                 var window = new PackageStuffWindow();
                 window.MainGrid.DataContext = packageStuff;
+                window.Closed += (s, a) => packageStuff.Dispose();
                 window.Owner = p.DynamoWindow;
                 window.Left = window.Owner.Left + 400;
                 window.Top = window.Owner.Top + 200;
