@@ -102,7 +102,7 @@ namespace PritaLor
             String script_name;
             try
             {
-                script_name = readyParams.CurrentWorkspaceModel.FileName.Split('\\').Last();
+                script_name = readyParams.CurrentWorkspaceModel.FileName.Split('\\', '/').Last();
 
             } catch
             {
