@@ -20,6 +20,7 @@ namespace PritaLor
     public class PritaLorVE : IViewExtension
     {
         #region datamembers
+        private readonly string uniqueId = Guid.NewGuid().ToString();
         private MenuItem ActivateValuesMenuItem;
         private MenuItem ScriptInfoStampMenuItem;
         private MenuItem PackagePrefixMenuItem;
@@ -282,7 +283,7 @@ namespace PritaLor
         {
             get
             {
-                return Guid.NewGuid().ToString();
+                return uniqueId;
             }
         }
 
